@@ -108,8 +108,8 @@ public class IAPScreenManager : MonoBehaviour {
         // gives "Store:BuyGold15".
         string gaString = Constants.IAPEventFlowString + ":BuyGold" + 15;
         GameAnalytics.NewDesignEvent(gaString);
-        // These handlers are added on every tap and never removed, so each later cancel or
-        // completion also fires the events of every pack chosen before.
+        // InAppHandler clears these handlers once the purchase ends, so each fires once, for
+        // this tap's purchase only.
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
         };

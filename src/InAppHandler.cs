@@ -230,6 +230,8 @@ public class InAppHandler: MonoBehaviour {
 				break;
 			default:
 				ServerCallHandler.PrintMessageInLog("Verification Failed: "+msg);
+				InAppCanceled=delegate{ };
+				InAppCompleted=delegate{ };
 				break;
 			}
 			
@@ -366,7 +368,9 @@ public class InAppHandler: MonoBehaviour {
 			ServerPreference.AddCash(InAppHandler.Cash7);
 			CashPurchased(Cash7);
 		}
-
+		InAppCompleted();
+		InAppCanceled=delegate{ };
+		InAppCompleted=delegate{ };
 	
 
 				
@@ -386,6 +390,7 @@ public class InAppHandler: MonoBehaviour {
 		{
 			InAppCanceled();
 			InAppCanceled=delegate{ };
+			InAppCompleted=delegate{ };
 		}
 		
 	}

@@ -7,7 +7,7 @@ using ServerConstants;
 /// </summary>
 public class ItemUpgradeManager {
 
-    public static string KEY_IS_UPGRADE_PENDING;
+    public static string KEY_IS_UPGRADE_PENDING = "IsUpgradePending";
     public static string Key_cashDelta = "CashDelta";
     public static string Key_goldDelta = "GoldDelta";
     public static string backUp = "bkp";

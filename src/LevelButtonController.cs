@@ -34,7 +34,7 @@ public class LevelButtonController : MonoBehaviour {
 		currentState=transform.FindChild("SerialCurrent").gameObject;
 		lockedState=transform.FindChild("SerialNew").gameObject;
 		previosState=transform.FindChild("SerialOld").gameObject;
-		LevelData LData=LevelDataLoader.Instance.getLevelData(Episode,level);
+		LevelData LData=LevelDataLoader.Instance.getLevelData(Episode,level-1);
 		xp = kp = LMC.calculateKp(LData);
 		
 		if(unlockXP<=currentXP)

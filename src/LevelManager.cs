@@ -191,28 +191,27 @@ public class LevelManager  {
                 mEnemySquadRange = mEnemyRangeT4 + (mTotalSquads/mTotalEnemyUnits)*1000;
                 Debug.Log(randomInt);
                 Debug.Log("T1 " + mEnemyRangeT1 + " T2 " + mEnemyRangeT2 + " T3 " + mEnemyRangeT3 + " T4 " + mEnemyRangeT4);
-                // A roll equal to a slice boundary matches no branch and returns 0.
                 if (randomInt < mEnemyRangeT1)
                 {
                     spawnId = ENEMY_T1;
                     mEnemyUnitsT1--;
                 }
-                else if (randomInt > mEnemyRangeT1 && randomInt < mEnemyRangeT2)
+                else if (randomInt >= mEnemyRangeT1 && randomInt < mEnemyRangeT2)
                 {
                     spawnId = ENEMY_T2;
                     mEnemyUnitsT2--;
                 }
-                else if (randomInt > mEnemyRangeT2 && randomInt < mEnemyRangeT3)
+                else if (randomInt >= mEnemyRangeT2 && randomInt < mEnemyRangeT3)
                 {
                     spawnId = ENEMY_T3;
                     mEnemyUnitsT3--;
                 }
-                else if (randomInt > mEnemyRangeT3 && randomInt < mEnemyRangeT4)
+                else if (randomInt >= mEnemyRangeT3 && randomInt < mEnemyRangeT4)
                 {
                     spawnId = ENEMY_T4;
                     mEnemyUnitsT4--;
                 }
-                else if (randomInt > mEnemyRangeT4 && randomInt < mEnemySquadRange)
+                else if (randomInt >= mEnemyRangeT4 && randomInt < mEnemySquadRange)
                 {
                     // -1 marks a squad spawn rather than a single enemy.
                     spawnId = -1;
@@ -303,8 +302,8 @@ public class LevelManager  {
     {
         // Multiplier is drawn between 0.5 and 0.7 from the 500 to 700 range.
         float randomCashMultiplier = Methods.getRandomNumber(500, 700) / 1000f;
-        float totalValues = (Constants.kill_count_copter) * getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(4)
-            + Constants.kill_count_soldier*getEnemyHealth(0);
+        float totalValues = (Constants.kill_count_copter) * getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2)
+            + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
         int cashEarned = (int)(randomCashMultiplier * totalValues);
 
         if (getBossStatus())

@@ -145,7 +145,7 @@ public class Tank3DLevelController : MonoBehaviour
         {
             if (c.HealthBarSlider != null)
             {
-                if (c.HealthBarSlider == slider)
+                if (c.HealthBarSlider == slider.gameObject)
                 {
                     return true;
                 }

@@ -39,6 +39,8 @@ public class Tank3DTurretRotationMonitor : MonoBehaviour {
 		Left += angle;
 		if (Left < -1 * LearnThreshold) {
 			IsLeftDone = true;
+			if (OnLeftDone != null)
+				OnLeftDone();
 			// Right turns made before the left step finished are discarded, so right progress
 			// counts only after left is done.
 			Right = 0;
@@ -53,6 +55,8 @@ public class Tank3DTurretRotationMonitor : MonoBehaviour {
 		Right += angle;
 		if (Right > LearnThreshold) {
 			IsRightDone = true;
+			if (OnRightDone != null)
+				OnRightDone();
 		}
 	}
 }

@@ -1,0 +1,9 @@
+namespace ServerConstants {
+	public enum ResponceStatusCodes {
+		Success,
+		NoResponce,
+		FailToupdate,
+		StoreNotEnoughGold,
+		StoreNotEnoughCash
+	}
+}
