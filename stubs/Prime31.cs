@@ -27,7 +27,8 @@ namespace Prime31 {
 		public static void queryInventory (string[] skus) {
 			List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
 			foreach (string sku in skus) infos.Add(new GoogleSkuInfo { productId = sku });
-			GoogleIABManager.queryInventorySucceeded(owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0), infos);
+			// The inventory lists every purchase still owned; the skus only ask for their details.
+			GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(owned), infos);
 		}
 
 		public static void purchaseProduct (string sku) {
