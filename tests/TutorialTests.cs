@@ -72,3 +72,45 @@ public class TutorialTests {
 		Assert.Equal("one line", Constants.ResolveTextSize("one line", 24));
 	}
 }
+
+public class HintTests {
+	[Fact]
+	public void AirStrikeHintHidesControlsUntilEnabledAndMinesHintHidesItself () {
+		Scene.Fresh("LevelScene1");
+		GameObject[] controls = new GameObject[6];
+		AirAndMinesTutorial[] hints = new AirAndMinesTutorial[2];
+		for (int i = 0; i < 2; i++) {
+			hints[i] = Scene.Make("Hint" + i, null, typeof(AirAndMinesTutorial)).GetComponent<AirAndMinesTutorial>();
+			hints[i].TutorialText = Scene.Active("Text", hints[i].gameObject, typeof(TextMesh)).GetComponent<TextMesh>();
+			hints[i].TutorialPanel = Scene.Active("Panel", hints[i].gameObject).transform;
+			hints[i].path = Scene.Active("Path", null);
+		}
+		for (int i = 0; i < 6; i++)
+			controls[i] = Scene.Active("Control" + i, null);
+		AirAndMinesTutorial air = hints[0], mines = hints[1];
+		air.aircraftTutorial = mines.MinesTutorial = true;
+		air.Fire = controls[0]; air.Zoom = controls[1]; air.Pause = controls[2]; air.Joystick = controls[3]; air.Gun = controls[4];
+		air.ButtonFire = controls[5].transform;
+		air.gameObject.SetActive(true);
+		mines.gameObject.SetActive(true);
+		Scene.Play(3);
+
+		Assert.False(controls[0].activeSelf || controls[3].activeSelf);
+		Assert.StartsWith("You can also call for\nhelp", air.TutorialText.text);
+		air.enableButtons();
+		Assert.True(controls[0].activeSelf && controls[3].activeSelf && !controls[5].activeSelf);
+		Assert.True(mines.TutorialPanel.gameObject.activeSelf);
+		Scene.Play(7.1f);
+		Assert.False(mines.TutorialPanel.gameObject.activeSelf);
+
+		Scene.Fresh("LevelScene1");
+		PlayerPrefs.SetInt("MinesTutorialPlayed", 1);
+		GameObject played = Scene.Make("Hint", null, typeof(AirAndMinesTutorial));
+		played.GetComponent<AirAndMinesTutorial>().TutorialText = Scene.Active("Text", played, typeof(TextMesh)).GetComponent<TextMesh>();
+		played.GetComponent<AirAndMinesTutorial>().MinesTutorial = true;
+		GameObject path = played.GetComponent<AirAndMinesTutorial>().path = Scene.Active("Path", null);
+		played.SetActive(true);
+		Scene.Play(0.1f);
+		Assert.False(played.activeSelf || path.activeSelf);
+	}
+}
