@@ -48,7 +48,7 @@ namespace UnityEngine
 			invokes.Clear ();
 			routines.Clear ();
 			now = fixedTime = 0;
-			Time.time = Time.deltaTime = 0;
+			Time.deltaTime = 0;
 			PlayerPrefs.DeleteAll ();
 			Input.Reset ();
 			Application.loadedLevelName = levelName;
@@ -67,7 +67,6 @@ namespace UnityEngine
 				Broadcast ("FixedUpdate");
 				Resume (r => r.wait is WaitForFixedUpdate);
 			}
-			Time.time = (float)now;
 			Time.deltaTime = deltaTime;
 			RunStarts ();
 			Broadcast ("Update");

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; internal set; }
-
 		public static float deltaTime { get; internal set; }
 	}
 
@@ -28,9 +26,7 @@ namespace UnityEngine
 		DownArrow = 274,
 		RightArrow = 275,
 		LeftArrow = 276,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse0 = 323
 	}
 
 	public static class Input
