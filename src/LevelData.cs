@@ -1,9 +1,7 @@
 public class LevelData {
-	public int episode;
 	public int levelNumber;
 
-	public LevelData (int episode, int levelNumber) {
-		this.episode = episode;
+	public LevelData (int levelNumber) {
 		this.levelNumber = levelNumber;
 	}
 }

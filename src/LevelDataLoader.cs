@@ -4,6 +4,6 @@ public class LevelDataLoader {
 
 	// index is 0-based: index 0 is mission 1.
 	public LevelData getLevelData (int episode, int index) {
-		return new LevelData(episode, index + 1);
+		return new LevelData(index + 1);
 	}
 }
