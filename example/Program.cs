@@ -29,6 +29,10 @@ class Program {
 				Input.SetKey(keys[line], false);
 				Host.Frame(1f / 60);
 			} else if (buttons != null && buttons.FindChild(line) != null) {
+				if (!buttons.FindChild(line).FindChild("SerialCurrent").gameObject.activeSelf) {
+					Console.WriteLine("> mission " + line + " is locked");
+					continue;
+				}
 				buttons.FindChild(line).SendMessage("OnSerialHuntPressed");
 				if (Application.loadedLevelName.StartsWith("LevelScene")) {
 					BuildMission(Constants.Selected_Level);

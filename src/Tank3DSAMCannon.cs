@@ -48,7 +48,8 @@ public class Tank3DSAMCannon : MonoBehaviour
 
     /// <summary>
     /// One shot: recoil the barrel, lift the rocket ShootHeight units, aim it at the player, dive
-    /// until the rocket is gone or below Y -10, then wait and hand over to a sibling cannon.
+    /// until the rocket is gone or below Y -10, then wait and, if still enabled, hand over to a
+    /// sibling cannon.
     /// </summary>
     IEnumerator FireRoutine()
     {
@@ -103,7 +104,10 @@ public class Tank3DSAMCannon : MonoBehaviour
         IsFiring = false;
         yield return new WaitForSeconds(TimeBetweenFire);
 
-        EnableSiblingCannon();
+        if (enabled)
+        {
+            EnableSiblingCannon();
+        }
     }
 
     /// <summary>

@@ -15,15 +15,18 @@ public class Tank3DSAMController : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving the trigger disables the first child cannon. Entering enables it again, which starts
-    /// a new firing cycle through OnEnable.
+    /// Leaving the trigger disables every child cannon; a shot in flight finishes but hands over to
+    /// no sibling. Entering enables the first cannon again, which starts a new firing cycle through
+    /// OnEnable.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
         if (other.CompareTag("PlayerTank"))
         {
-            var cannon = GetComponentInChildren<Tank3DSAMCannon>();
-            cannon.enabled = false;
+            foreach (var cannon in GetComponentsInChildren<Tank3DSAMCannon>())
+            {
+                cannon.enabled = false;
+            }
         }
     }
 

@@ -179,7 +179,7 @@ public class CombatTests {
 	}
 
 	[Fact]
-	public void ASamSiteFiresAtThePlayerInTurnAndStopsAfterItsShotWhenDestroyed () {
+	public void ASamSiteFiresAtThePlayerInTurnWhileInItsZoneAndStopsAfterItsShotWhenDestroyed () {
 		Scene.Fresh("LevelScene1");
 		Scene.Stage();
 		HealthController p = Player(new Vector3(0, 0, 20));
@@ -217,14 +217,22 @@ public class CombatTests {
 		Scene.Play(1.2f);
 		Assert.True(c[1].enabled && c[1].IsFiring && !c[0].enabled);
 
+		sam.SendMessage("OnTriggerExit", p.collider);
+		Scene.Play(10);
+		Assert.Equal(60, p.health);
+		Assert.False(c[0].enabled || c[1].enabled || c[1].IsFiring);
+		sam.SendMessage("OnTriggerEnter", p.collider);
+		Scene.Play(0.7f);
+		Assert.True(c[0].IsFiring);
+
 		sam.getHitWithDamage(50);
 		Scene.Play(0.3f);
 		Assert.False(sam.GetComponent<Tank3DSAMController>().enabled || sam.collider.enabled);
-		Assert.True(c[1].gameObject.activeSelf);
-		Assert.False(c[0].gameObject.activeSelf);
-		Scene.Play(2);
-		Assert.Equal(60, p.health);
+		Assert.True(c[0].gameObject.activeSelf);
 		Assert.False(c[1].gameObject.activeSelf);
+		Scene.Play(2);
+		Assert.Equal(40, p.health);
+		Assert.False(c[0].gameObject.activeSelf);
 	}
 
 	[Fact]
