@@ -113,7 +113,7 @@ public class AirAndMinesTutorial : MonoBehaviour {
 		Joystick.SetActive (true);
 		Gun.SetActive (true);
 		ButtonFire.gameObject.SetActive (false);
-		StartCoroutine("disablePanel",1f);
+		Invoke("disablePanel",1f);
 	}
 
 	public void disableButtons(){

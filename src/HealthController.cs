@@ -244,7 +244,7 @@ public class HealthController : MonoBehaviour {
 		}
 		// Clearing the tag takes the wreck out of tag searches such as enemy counts and air-strike
 		// targets.
-		tag = string.Empty;
+		tag = "Untagged";
 		
 		TankController t = GetComponent<TankController>();
 		if (t != null) {

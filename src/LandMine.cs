@@ -8,7 +8,7 @@ public class LandMine : MonoBehaviour {
 	void Start () {
 
 		// Replaces the 10 set on the field with a value based on the selected level.
-		LandMineDamage = Constants.Selected_Level/3 * 10f ;
+		LandMineDamage = Constants.Selected_Level/3f * 10f ;
 
 	}
 	

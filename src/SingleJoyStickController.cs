@@ -27,11 +27,9 @@ public class SingleJoyStickController : MonoBehaviour {
 		joystick.FingerLiftedEvent += OnFingerLifted;
 	}
 
-	/// <summary>
-	/// Only the move handler is unsubscribed; the lifted handler added in OnEnable stays attached.
-	/// </summary>
 	void OnDisable(){
 		joystick.JoystickMovedEvent -= OnMove;
+		joystick.FingerLiftedEvent -= OnFingerLifted;
 	}
 
 	Vector3 DragVector;

@@ -74,7 +74,7 @@ public class CombatTests {
 		Assert.Equal(700, Constants.currentCash);
 		Assert.Equal(5, Constants.currentCoin);
 		Assert.Equal(1, deaths);
-		Assert.Equal("", e.tag);
+		Assert.Equal("Untagged", e.tag);
 		Assert.True(bar == null && e.transform.FindChild("AIController") == null && e.GetComponent<NavMeshAgent>() == null);
 		Assert.Equal(Color.black, e.renderer.material.color);
 		Assert.NotNull(e.gun.GetComponent<Rigidbody>());
@@ -237,9 +237,9 @@ public class CombatTests {
 
 	[Fact]
 	public void AMineHurtsOnlyThePlayerByTheLevelAndOnce () {
-		Scene.Fresh("LevelScene7");
+		Scene.Fresh("LevelScene1");
 		Scene.Stage();
-		Constants.Selected_Level = 7;
+		Constants.Selected_Level = 1;
 		HealthController p = Player(new Vector3(3, 0, 3)), e = DrivingTests.Enemy("Enemy", 30, 100);
 		GameObject mine = Scene.Make("Mine", null, typeof(BoxCollider), typeof(LandMine));
 		mine.GetComponent<LandMine>().Explosion = Scene.Active("Boom", null);
@@ -249,7 +249,7 @@ public class CombatTests {
 		Assert.Equal(100, e.health);
 		Assert.True(mine.collider.enabled);
 		mine.SendMessage("OnTriggerEnter", p.collider);
-		Assert.Equal(80, p.health);
+		Assert.Equal(100 - 10 / 3f, p.health, 3);
 		Assert.False(mine.collider.enabled);
 		Assert.Equal(p.transform.position, GameObject.Find("Boom(Clone)").transform.position);
 	}

@@ -99,8 +99,10 @@ public class HintTests {
 		Assert.StartsWith("You can also call for\nhelp", air.TutorialText.text);
 		air.enableButtons();
 		Assert.True(controls[0].activeSelf && controls[3].activeSelf && !controls[5].activeSelf);
-		Assert.True(mines.TutorialPanel.gameObject.activeSelf);
-		Scene.Play(7.1f);
+		Assert.True(mines.TutorialPanel.gameObject.activeSelf && air.TutorialPanel.gameObject.activeSelf);
+		Scene.Play(1.1f);
+		Assert.False(air.TutorialPanel.gameObject.activeSelf);
+		Scene.Play(6);
 		Assert.False(mines.TutorialPanel.gameObject.activeSelf);
 
 		Scene.Fresh("LevelScene1");

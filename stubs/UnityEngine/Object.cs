@@ -83,7 +83,19 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component> ();
 		internal bool inScene, persistent, self = true;
-		public string tag = "Untagged";
+		string tagName = "Untagged";
+
+		/// <summary>
+		/// As in Unity, an empty tag is not defined and throws.
+		/// </summary>
+		public string tag {
+			get { return tagName; }
+			set {
+				if (value == "")
+					throw new ArgumentException ("Tag:  is not defined.");
+				tagName = value;
+			}
+		}
 
 		public Transform transform { get; private set; }
 
