@@ -233,8 +233,7 @@ public class HealthController : MonoBehaviour {
 
 					if (this.CompareTag("EnemyTank")) {
 			Destroy(transform.FindChild("AIController").gameObject);
-			NavMeshAgent n = GetComponent<NavMeshAgent>();
-			Destroy(n);
+			Destroy(GetComponent<NavMeshAgent>());
 		}
 
 		for (int i = 0; i < toBlackenOnDeath.Length; i++) {
@@ -252,7 +251,7 @@ public class HealthController : MonoBehaviour {
 			rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 			if (t.TankTurret != null)
 			{
-				GetComponent<TankController>().TankTurret.collider.enabled = false;
+				t.TankTurret.collider.enabled = false;
 			}
 
 			ParticleSystem[] ps = GetComponentsInChildren<ParticleSystem>();

@@ -168,7 +168,7 @@ public class ItemUpgradeManager {
     }
     public static float getAirGunStability(int index)
     {
-        return PlayerPrefs.GetFloat(backUp + "AirGunStability" + index, (float)STATCONSTANTS.GunMinArmor[index]);
+        return PlayerPrefs.GetFloat(backUp + "AirGunStability" + index, STATCONSTANTS.GunMinArmor[index]);
     }
     public static int getAirGunStabilityLevel(int index)
     {
@@ -176,7 +176,7 @@ public class ItemUpgradeManager {
     }
     public static float getAirGunDamage(int index)
     {
-        return PlayerPrefs.GetFloat(backUp + "AirGunDamage" + index, (float)STATCONSTANTS.GunMinDamage[index]);
+        return PlayerPrefs.GetFloat(backUp + "AirGunDamage" + index, STATCONSTANTS.GunMinDamage[index]);
     }
     public static int getAirGunDamageLevel(int index)
     {
@@ -232,7 +232,7 @@ public class ItemUpgradeManager {
     public static bool getIsUpgradePending()
     {
         // Only a stored 1 counts as pending; a missing key reads as not pending.
-        return (PlayerPrefs.GetInt(KEY_IS_UPGRADE_PENDING, 0) == 1) ? true : false;
+        return PlayerPrefs.GetInt(KEY_IS_UPGRADE_PENDING, 0) == 1;
     }
 
     public static void setCashDelta(int value)

@@ -23,7 +23,7 @@ public class LandMine : MonoBehaviour {
 		{
 			other.transform.GetComponent<HealthController>().getHitWithDamage(LandMineDamage);
 
-			GameObject _explosion = Instantiate (this.Explosion, other.transform.position,Quaternion.identity) as GameObject;
+			Instantiate (this.Explosion, other.transform.position,Quaternion.identity);
 
 			// Turned off so each mine can hurt the tank only once.
 			this.collider.enabled = false;

@@ -43,8 +43,6 @@ public class Tank3DLevelController : MonoBehaviour
             }
         }
 
-        GameObject temp = GameObject.FindGameObjectWithTag("PlayerTank");
-
         playerHealthController = GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<HealthController>();
         playerHealthController.onDeath += PlayerDied;
 
@@ -78,7 +76,7 @@ public class Tank3DLevelController : MonoBehaviour
             {
                 building.gameObject.tag = "Building";
                 var arrow = Instantiate(Resources.Load("Prefabs/Arrow"), building.transform.position + Vector3.up * 10.0f, Quaternion.identity) as GameObject;
-                LeanTween.moveY(arrow.gameObject, arrow.transform.position.y + 10.0f, 0.5f).setLoopPingPong();
+                LeanTween.moveY(arrow, arrow.transform.position.y + 10.0f, 0.5f).setLoopPingPong();
                 building.gameObject.GetComponent<HealthController>().HealthBarSlider = filteredList[index].gameObject;
                 building.gameObject.GetComponent<HealthController>().PositionHealthSlider();
                 index++;
@@ -105,9 +103,9 @@ public class Tank3DLevelController : MonoBehaviour
             {
                 var gameplayTutorial = FindObjectOfType<Tank3DGamePlayTutorial>();
                 enemies = new GameObject[3];
-                enemies.SetValue(gameplayTutorial.Tank1.gameObject, 0);
-                enemies.SetValue(gameplayTutorial.Tank2.gameObject, 1);
-                enemies.SetValue(gameplayTutorial.Tank3.gameObject, 2);
+                enemies[0] = gameplayTutorial.Tank1.gameObject;
+                enemies[1] = gameplayTutorial.Tank2.gameObject;
+                enemies[2] = gameplayTutorial.Tank3.gameObject;
             }
         }
 

@@ -69,7 +69,7 @@ public class Tank3DMenuTutorialManager : MonoBehaviour {
 	{
 		// Any nonzero stored value counts as done; a missing key reads as 0, so a fresh install
 		// shows the tutorial.
-		return PlayerPrefs.GetInt(TANK3D_PREPLAY_TUTORIAL_IS_DONE, 0) != 0 ? true: false;
+		return PlayerPrefs.GetInt(TANK3D_PREPLAY_TUTORIAL_IS_DONE, 0) != 0;
 	}
 
 
@@ -85,7 +85,7 @@ public class Tank3DMenuTutorialManager : MonoBehaviour {
 
 	public static bool IsPostPlayTutorialDone()
 	{
-		return PlayerPrefs.GetInt(TANK3D_POSTPLAY_TUTORIAL_IS_DONE, 0) != 0 ? true : false;
+		return PlayerPrefs.GetInt(TANK3D_POSTPLAY_TUTORIAL_IS_DONE, 0) != 0;
 	}
 
 	/**

@@ -31,7 +31,7 @@ public class TargetBuilding : MonoBehaviour {
 	{
 		for(int i =0;i<3;i++)
 		{
-			GameObject _explosion = Instantiate (this._Explosion, transform.position+ Vector3.one* GetComponent<BoxCollider>().size.x/2,Quaternion.identity) as GameObject;
+			Instantiate (this._Explosion, transform.position+ Vector3.one* GetComponent<BoxCollider>().size.x/2,Quaternion.identity);
 			yield return new WaitForSeconds(1f);
 		}
 		Renderer rend = GetComponent<Renderer> ();
@@ -42,7 +42,7 @@ public class TargetBuilding : MonoBehaviour {
 			material.color = Color.black;
 		}
 		// Placed on the collider's top face, shifted 0–2 units on x and z.
-		GameObject _smoke = Instantiate (this._Smoke, transform.position + Vector3.up* GetComponent<BoxCollider>().size.y/2 +new Vector3(Random.Range(0,3),0,Random.Range(0,3)),Quaternion.identity) as GameObject;
+		Instantiate (this._Smoke, transform.position + Vector3.up* GetComponent<BoxCollider>().size.y/2 +new Vector3(Random.Range(0,3),0,Random.Range(0,3)),Quaternion.identity);
 
 	}
 
