@@ -106,7 +106,7 @@ public class IAPScreenManager : MonoBehaviour {
 
         // The number appended is the pack amount as tagged for analytics, e.g. a flow of "Store"
         // gives "Store:BuyGold15".
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 15;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins1;
         GameAnalytics.NewDesignEvent(gaString);
         // InAppHandler clears these handlers once the purchase ends, so each fires once, for
         // this tap's purchase only.
@@ -123,7 +123,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer2Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 30;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins2;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -136,7 +136,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer3Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 80;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins3;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -149,7 +149,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer4Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 165;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins4;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -163,7 +163,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer5Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 250;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins5;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -176,7 +176,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer6Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 520;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins6;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -189,7 +189,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer6aSelected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyGold" + 900;
+        string gaString = Constants.IAPEventFlowString + ":BuyGold" + InAppHandler.Coins7;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -207,7 +207,7 @@ public class IAPScreenManager : MonoBehaviour {
 
         // Cash packs use the BuyCash tag; e.g. "Store:BuyCash3750", then ":Fail" or ":Success"
         // from the handlers.
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 3750;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash1;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -220,7 +220,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer8Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 7500;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash2;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -233,7 +233,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer9Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 20000;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash3;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -246,7 +246,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer10Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 41250;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash4;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -259,7 +259,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer11Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 62500;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash5;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -272,7 +272,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer12Selected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 130000;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash6;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");
@@ -285,7 +285,7 @@ public class IAPScreenManager : MonoBehaviour {
 	}
 	void Offer12aSelected(){
 
-        string gaString = Constants.IAPEventFlowString + ":BuyCash" + 225000;
+        string gaString = Constants.IAPEventFlowString + ":BuyCash" + InAppHandler.Cash7;
         GameAnalytics.NewDesignEvent(gaString);
         InAppHandler.InAppCanceled += () => {
             GameAnalytics.NewDesignEvent(gaString + ":Fail");

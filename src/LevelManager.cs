@@ -302,13 +302,13 @@ public class LevelManager  {
     {
         // Multiplier is drawn between 0.5 and 0.7 from the 500 to 700 range.
         float randomCashMultiplier = Methods.getRandomNumber(500, 700) / 1000f;
-        float totalValues = (Constants.kill_count_copter) * getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2)
+        float totalValues = (Constants.kill_count_copter) * getEnemyHealth(ENEMY_T3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2)
             + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
         int cashEarned = (int)(randomCashMultiplier * totalValues);
 
         if (getBossStatus())
         {
-            cashEarned += (int)getEnemyHealth(4);
+            cashEarned += (int)getEnemyHealth(ENEMY_T4);
         }
 
         return cashEarned;
