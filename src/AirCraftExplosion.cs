@@ -13,21 +13,21 @@ public class AirCraftExplosion : MonoBehaviour {
 	
 	}
 
-	bool demaged;
+	bool damaged;
 
 	HealthController hc;
 
-	float damage1;
+	float strikeDamage;
 
 	public void activateExplosion(HealthController hcEnemy,float damage)
 	{
 		// Repeated calls are ignored until disableExplosion clears the flag 4 s later. Damage
 		// lands once, 1 s after the first call.
-		if(!explosionPrefab.activeInHierarchy && !demaged)
+		if(!explosionPrefab.activeInHierarchy && !damaged)
 		{
-			demaged = true;
+			damaged = true;
 			hc = hcEnemy;
-			damage1 = damage;
+			strikeDamage = damage;
 			Invoke("enableExplosion",1f);
 			Invoke("disableExplosion",4f);
 		}
@@ -37,13 +37,13 @@ public class AirCraftExplosion : MonoBehaviour {
 	{
 		explosionPrefab.SetActive (true);
 		if (hc) {
-			hc.getHitWithDamage (damage1);
+			hc.getHitWithDamage (strikeDamage);
 		}
 	}
 
 	public void disableExplosion()
 	{
-		demaged = false;
+		damaged = false;
 		explosionPrefab.SetActive(false);
 	}
 }

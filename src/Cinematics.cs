@@ -35,12 +35,12 @@ public class Cinematics : MonoBehaviour
 
     public void fireAircraft()
     {
-        GameObject missle;
+        GameObject jet;
         float airHeight = 40f;
 
-        List<GameObject> Tanks1 = new List<GameObject>(Tanks);
+        List<GameObject> sortedTanks = new List<GameObject>(Tanks);
         // Nearest first, measured from this object. Only the three closest tanks get a jet.
-        Tanks1.Sort(delegate(GameObject p1, GameObject p2)
+        sortedTanks.Sort(delegate(GameObject p1, GameObject p2)
         {
             return Vector3.Distance(p1.transform.position, transform.position).CompareTo(Vector3.Distance(p2.transform.position, transform.position));
         });
@@ -48,32 +48,32 @@ public class Cinematics : MonoBehaviour
 
         // Each jet spawns 100 units behind instantiatePoint's forward axis and 40 units up. The
         // second and third jets get random offsets so the three don't overlap.
-        if (Tanks1.Count > 0)
+        if (sortedTanks.Count > 0)
         {
-            missle = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * -100 + (Vector3.up * airHeight), transform.rotation) as GameObject;
-            missle.GetComponent<AirStrikeJet>().targetShip = Tanks1[0];
-            missle.GetComponent<AirStrikeJet>().Damage = 40f;
+            jet = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * -100 + (Vector3.up * airHeight), transform.rotation) as GameObject;
+            jet.GetComponent<AirStrikeJet>().targetShip = sortedTanks[0];
+            jet.GetComponent<AirStrikeJet>().Damage = 40f;
             // Parented beside this object, not under it.
-            missle.transform.parent = gameObject.transform.parent;
-            missle.GetComponent<AirStrikeJet>().isCinematics = true;
+            jet.transform.parent = gameObject.transform.parent;
+            jet.GetComponent<AirStrikeJet>().isCinematics = true;
         }
 
-        if (Tanks1.Count > 1)
+        if (sortedTanks.Count > 1)
         {
-            missle = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * (-100 + Random.Range(-10, -20)) + (Vector3.up * (airHeight + Random.Range(10, 20))) + (Vector3.right * Random.Range(10, 20)), transform.rotation) as GameObject;
-            missle.GetComponent<AirStrikeJet>().targetShip = Tanks1[1];
-            missle.GetComponent<AirStrikeJet>().Damage = 40f;
-            missle.transform.parent = gameObject.transform.parent;
-            missle.GetComponent<AirStrikeJet>().isCinematics = true;
+            jet = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * (-100 + Random.Range(-10, -20)) + (Vector3.up * (airHeight + Random.Range(10, 20))) + (Vector3.right * Random.Range(10, 20)), transform.rotation) as GameObject;
+            jet.GetComponent<AirStrikeJet>().targetShip = sortedTanks[1];
+            jet.GetComponent<AirStrikeJet>().Damage = 40f;
+            jet.transform.parent = gameObject.transform.parent;
+            jet.GetComponent<AirStrikeJet>().isCinematics = true;
         }
 
-        if (Tanks1.Count > 2)
+        if (sortedTanks.Count > 2)
         {
-            missle = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * (-100 + Random.Range(-10, -20)) + (Vector3.up * (airHeight + Random.Range(-10, -20))) + (Vector3.right * Random.Range(-10, -20)), transform.rotation) as GameObject;
-            missle.GetComponent<AirStrikeJet>().targetShip = Tanks1[2];
-            missle.GetComponent<AirStrikeJet>().Damage = 40f;
-            missle.transform.parent = gameObject.transform.parent;
-            missle.GetComponent<AirStrikeJet>().isCinematics = true;
+            jet = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + instantiatePoint.transform.forward * (-100 + Random.Range(-10, -20)) + (Vector3.up * (airHeight + Random.Range(-10, -20))) + (Vector3.right * Random.Range(-10, -20)), transform.rotation) as GameObject;
+            jet.GetComponent<AirStrikeJet>().targetShip = sortedTanks[2];
+            jet.GetComponent<AirStrikeJet>().Damage = 40f;
+            jet.transform.parent = gameObject.transform.parent;
+            jet.GetComponent<AirStrikeJet>().isCinematics = true;
         }
 
         

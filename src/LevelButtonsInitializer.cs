@@ -13,17 +13,17 @@ public class LevelButtonsInitializer : MonoBehaviour {
 	public static int ButtonController;
 
 	private int recentLevelNo;
-	private GameObject recentoBJECT;
+	private GameObject recentLevelObject;
 
 	public void StartPublic()
 	{
 		selectedLevel=PreferenceManager.getLevelNumber();
 		
-		int Cxp=Constants.getPlayerXp();
+		int currentXP=Constants.getPlayerXp();
 		int size=transform.childCount;
 		for(int i=0;i<size;i++)
 		{
-			transform.GetChild(i).GetComponent<LevelButtonController>().init(Cxp,this);
+			transform.GetChild(i).GetComponent<LevelButtonController>().init(currentXP,this);
 			SetLatestLevelAnim(transform.GetChild(i).gameObject);
 		}
 	}
@@ -31,11 +31,11 @@ public class LevelButtonsInitializer : MonoBehaviour {
 	void Start () {		
 		selectedLevel=PreferenceManager.getLevelNumber();
 		
-		int Cxp=Constants.getPlayerXp();
+		int currentXP=Constants.getPlayerXp();
 		int size=transform.childCount;
 		for(int i=0;i<size;i++)
 		{
-			transform.GetChild(i).GetComponent<LevelButtonController>().init(Cxp,this);
+			transform.GetChild(i).GetComponent<LevelButtonController>().init(currentXP,this);
 			SetLatestLevelAnim(transform.GetChild(i).gameObject);
 		}
 		updateObject();
@@ -48,7 +48,7 @@ public class LevelButtonsInitializer : MonoBehaviour {
 			if(i > recentLevelNo){
 				recentLevelNo = i;
 				if(recentLevelNo > 0)
-				recentoBJECT = obj.gameObject;
+				recentLevelObject = obj;
 			}
 		}
 	}
@@ -64,21 +64,21 @@ public class LevelButtonsInitializer : MonoBehaviour {
 			if(i > Constants.LatestLevelNo){
 				Constants.LatestLevelNo = i;
 				if(Constants.LatestLevelNo > 0)
-					Constants.recentLevelOBJ = obj.gameObject;
+					Constants.recentLevelOBJ = obj;
 			}
 		}
 	}
 
 	private void updateObject(){
-		if(recentLevelNo > 0 && recentoBJECT!=null){
+		if(recentLevelNo > 0 && recentLevelObject!=null){
 			
-			recentoBJECT.gameObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonUpSprite="current-level-bg-pressed";
-			recentoBJECT.gameObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonPressedSprite="current-level-bg-pressed";
-			recentoBJECT.gameObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonDownSprite="current-level-bg-pressed";
+			recentLevelObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonUpSprite="current-level-bg-pressed";
+			recentLevelObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonPressedSprite="current-level-bg-pressed";
+			recentLevelObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dButton>().buttonDownSprite="current-level-bg-pressed";
 			
-			recentoBJECT.gameObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dSprite>().SetSprite("current-level-bg-pressed");
+			recentLevelObject.GetComponent<LevelButtonController>().currentState.GetComponent<tk2dSprite>().SetSprite("current-level-bg-pressed");
 			
-			recentoBJECT.gameObject.SetActive(false);
+			recentLevelObject.SetActive(false);
 			
 			Invoke("ActiveAgain",0.5f);
 			
@@ -89,14 +89,14 @@ public class LevelButtonsInitializer : MonoBehaviour {
 	}
 	private void ActiveAgain()
 	{
-		recentoBJECT.gameObject.SetActive(true);
-		LeanTween.scale(recentoBJECT.gameObject,Vector2.one*0.9f,0.8f).setLoopPingPong();
+		recentLevelObject.SetActive(true);
+		LeanTween.scale(recentLevelObject,Vector2.one*0.9f,0.8f).setLoopPingPong();
 	}
 
 	private void updateObjectNew(){
 		if(Constants.LatestLevelNo > 0 && Constants.recentLevelOBJ!=null){
 
-			LeanTween.scale(Constants.recentLevelOBJ.gameObject,Vector2.one*0.9f,0.8f).setLoopPingPong();
+			LeanTween.scale(Constants.recentLevelOBJ,Vector2.one*0.9f,0.8f).setLoopPingPong();
 
 
 

@@ -97,13 +97,13 @@ public class Tank3DSoundManager : MonoBehaviour {
     /// <summary>
     /// Plays the source's own clip after time, then again after a further time2 seconds.
     /// </summary>
-    IEnumerator DelayedPlay(AudioSource clip, float time, float time2=-1)
+    IEnumerator DelayedPlay(AudioSource source, float time, float time2=-1)
     {
         yield return new WaitForSeconds(time);
-        clip.PlayOneShot(clip.clip);
+        source.PlayOneShot(source.clip);
 
         yield return new WaitForSeconds(time2);
-        clip.PlayOneShot(clip.clip);
+        source.PlayOneShot(source.clip);
 
 
     }

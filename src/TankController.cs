@@ -76,30 +76,30 @@ public class TankController : MonoBehaviour {
 		speedRight = 0;
 	}
 	/// <summary>
-	/// Despite the variable names, turretRotation ends as hull yaw minus turret yaw in the range
-	/// -180 to 180, and tankRotation is always zero.
+	/// turnAngle ends as hull yaw minus turret yaw in the range -180 to 180; turretYaw is zeroed
+	/// before the comparisons.
 	/// </summary>
 	public void followTurret(){
 		
-		float turretRotation = (transform.rotation.eulerAngles.y + 360) % 360;
-		float tankRotation = (TankTurret.transform.rotation.eulerAngles.y + 360) % 360;
-		turretRotation = turretRotation - tankRotation;
-		tankRotation -= tankRotation;
+		float turnAngle = (transform.rotation.eulerAngles.y + 360) % 360;
+		float turretYaw = (TankTurret.transform.rotation.eulerAngles.y + 360) % 360;
+		turnAngle = turnAngle - turretYaw;
+		turretYaw -= turretYaw;
 		
-		if (turretRotation < -180.0f) turretRotation += 360.0f;
-		if(turretRotation > 180.0f) turretRotation -= 360.0f;
+		if (turnAngle < -180.0f) turnAngle += 360.0f;
+		if(turnAngle > 180.0f) turnAngle -= 360.0f;
 		
 		// Within 5 degrees the hull just drives forward; otherwise it turns in place toward the
 		// turret.
-		if (tankRotation + NO_WHEEL_LIMIT > Mathf.Abs(turretRotation)){
+		if (turretYaw + NO_WHEEL_LIMIT > Mathf.Abs(turnAngle)){
 			moveForward();
 		}else
-			if( turretRotation > tankRotation){
+			if( turnAngle > turretYaw){
 			speedLeft = -forwardTorque * steerTorque * steerBiasLow;
 			// The extra 1.1 on the right track makes left turns faster than right turns.
 			speedRight = forwardTorque * steerTorque * steerBiasHigh * 1.1f;
 		} else
-				if(turretRotation < tankRotation){
+				if(turnAngle < turretYaw){
 						speedLeft = forwardTorque * steerTorque * steerBiasHigh;
 						speedRight = -forwardTorque * steerTorque * steerBiasLow;
 				}
@@ -269,7 +269,7 @@ public class TankController : MonoBehaviour {
 	/// </summary>
 	public void fireAircraft() {
 		Tanks = GameObject.FindGameObjectsWithTag ("EnemyTank");
-		float jumpAmt = 40.0f;
+		float airHeight = 40.0f;
 		GameObject Jet1, Jet2, Jet3;
 		List<GameObject> temporaryTanks = new List<GameObject>(Tanks);
 		temporaryTanks.Sort(delegate(GameObject p1, GameObject p2)
@@ -281,7 +281,7 @@ public class TankController : MonoBehaviour {
 		if (temporaryTanks.Count > 0) {
 			Jet1 = Instantiate(Resources.Load ("Prefabs/Jet"),
 			                   this.transform.position + CameraObject.transform.forward * -100 + 
-			                   					Vector3.up * jumpAmt, this.transform.rotation) as GameObject;
+			                   					Vector3.up * airHeight, this.transform.rotation) as GameObject;
 			Jet1.GetComponent<AirStrikeJet>().targetShip = temporaryTanks[0];
 			Jet1.GetComponent<AirStrikeJet>().Damage = 40.0f;
 			Jet1.transform.parent = this.gameObject.transform.parent;
@@ -290,7 +290,7 @@ public class TankController : MonoBehaviour {
 		if (temporaryTanks.Count > 1) {
 			Jet2 = Instantiate(Resources.Load ("Prefabs/Jet"),
 			                   this.transform.position + CameraObject.transform.forward * (-100 + Random.Range(-10, -20)) + 
-			                   					Vector3.up * (jumpAmt + Random.Range(10, 20)) + 
+			                   					Vector3.up * (airHeight + Random.Range(10, 20)) + 
 			                   						Vector3.right * Random.Range(10, 20), 
 			                   							this.transform.rotation) as GameObject;
 			Jet2.GetComponent<AirStrikeJet>().targetShip = temporaryTanks[1];
@@ -301,7 +301,7 @@ public class TankController : MonoBehaviour {
 		if (temporaryTanks.Count > 2) {
 			Jet3 = Instantiate(Resources.Load ("Prefabs/Jet"),
 			                   this.transform.position + CameraObject.transform.forward * (-100 + Random.Range(-10, -20)) + 
-			                   					Vector3.up * (jumpAmt + Random.Range(-10, -20)) + 
+			                   					Vector3.up * (airHeight + Random.Range(-10, -20)) + 
 			                   						Vector3.right * Random.Range(-10, -20), 
 			                   							this.transform.rotation) as GameObject;
 			Jet3.GetComponent<AirStrikeJet>().targetShip = temporaryTanks[2];
